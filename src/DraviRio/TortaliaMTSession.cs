@@ -98,7 +98,7 @@ namespace DraviRio
             {
                 if (Log.isLog)
                 {
-                    Log.AddLog("Main exception handler: " + ex.Message, segs[0].PlainText, true);
+                    Log.AddLog("Main exception handler: " + ex.Message, segs.Length > 0 ? segs[0].PlainText : "", true);
                 }
             }
 
