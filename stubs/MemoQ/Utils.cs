@@ -117,8 +117,6 @@ namespace MemoQ.Addins.Common.Utils
                             break;
                         case XmlNodeType.Text:
                         case XmlNodeType.Whitespace:
-                        case XmlNodeType.SignificantWhitespace:
-                        case XmlNodeType.CDATA:
                             parts.Add(reader.Value);
                             break;
                     }
