@@ -50,6 +50,7 @@ namespace DraviRio
             tbAPIKey.Text = Options.SecureSettings.APIKey;
             tbLogPath.Text = Options.GeneralSettings.logPath;
             chLogEnabled.Checked = Options.GeneralSettings.logEnabled;
+            tbLogPath.Enabled = chLogEnabled.Checked;
 
             UpdateFormValues();
 
@@ -343,7 +344,16 @@ namespace DraviRio
             if (cbGroups.SelectedValue != null)
             {
                 var group = groups.Where(x => x.id.Equals(Convert.ToInt32(cbGroups.SelectedValue))).First();
-                UpdateEngines(group.id);
+                try
+                {
+                    UpdateEngines(group.id);
+                }
+                catch (Exception ex)
+                {
+                    tbAPIKeyValidation.Text = "Could not load engines: " + ex.Message;
+                    tbAPIKeyValidation.ForeColor = ColorTranslator.FromHtml("#ED2727");
+                    btnOK.Enabled = false;
+                }
             }
         }
 

@@ -159,8 +159,7 @@ namespace DraviRio
                     string tempTranslation = convertedTranslations[i];
 
                     // First the reply is tried as returned. Then "\" />" is tightened to "\"/>".
-                    // Last, an error text is built around the raw reply; that last conversion is
-                    // unguarded, so if it throws, the whole batch ends in the caller's null.
+                    // Last, an error text is built around the escaped raw reply.
                     try
                     {
                         // The source segment's ITags are passed so inline tags in the reply are
@@ -176,7 +175,7 @@ namespace DraviRio
                         }
                         catch (Exception)
                         {
-                            tempTranslation = "Parsing of segment returned from Tortalia failed: " + convertedTranslations[i];
+                            tempTranslation = "Parsing of segment returned from Tortalia failed: " + SecurityElement.Escape(convertedTranslations[i]);
                             tgtSegment = SegmentXMLConverter.ConvertXML2Segment(tempTranslation, segs[i].ITags);
                         }
                     }

@@ -92,6 +92,11 @@ namespace DraviRio.Tests
 
                 groups.SelectedIndex = 2;
                 Assert.Equal(new[] { "Manuals (en>fr - id: 2)" }, Names(engines));
+
+                service.Dispose();
+                groups.SelectedIndex = 1;
+                Assert.StartsWith("Could not load engines:", Find<TextBox>(form, "tbAPIKeyValidation").Text);
+                Assert.False(Find<Button>(form, "btnOK").Enabled);
                 form.DialogResult = DialogResult.Cancel;
             });
             Assert.Equal(0, host.AvailabilityChanges);

@@ -63,6 +63,15 @@ namespace DraviRio.Tests
         }
 
         [Fact]
+        public void MalformedReplyGivesAnErrorTextForItsSegmentOnly()
+        {
+            // This engine drops the closing tag of "<b>", so the first reply is not well-formed.
+            TranslationResult[] results = OpenSession("9c2e4a1b-7f30-4d55-8b12-6a7e8f9d0c72").TranslateCorrectSegment(new[] { Segment("Hello <b>world</b>"), Segment("the manual") }, null, null);
+
+            Assert.Equal(new[] { "Parsing of segment returned from Tortalia failed: Bonjour &lt;b&gt;monde", "le manuel" }, results.Select(x => SegmentXMLConverter.ConvertSegment2Xml(x.Translation, true, true)));
+        }
+
+        [Fact]
         public void RefusedRequestGivesAnMTExceptionOnEveryResult()
         {
             TranslationResult[] results = OpenSession("unknown-engine").TranslateCorrectSegment(new[] { Segment("Hello"), Segment("world") }, null, null);
