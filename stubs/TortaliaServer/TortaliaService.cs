@@ -74,6 +74,9 @@ namespace TortaliaServer
                         body = new { error = ex.Message };
                     }
                     byte[] bytes = Encoding.UTF8.GetBytes(js.Serialize(body));
+                    // Each connection closes after its reply: under Mono a kept-alive connection
+                    // was at times dropped just as the client sent its next request on it.
+                    response.KeepAlive = false;
                     response.StatusCode = status;
                     response.ContentType = "application/json";
                     response.ContentLength64 = bytes.Length;
