@@ -75,8 +75,7 @@ namespace DraviRio
                 // resource name is the default namespace plus the file name.
                 Assembly aModule = Assembly.GetExecutingAssembly();
                 Stream aStream = aModule.GetManifestResourceStream("DraviRio.Icon.bmp");
-                Image aImg = Image.FromStream(aStream);
-                return aImg; 
+                return Image.FromStream(aStream);
             }
         }
 

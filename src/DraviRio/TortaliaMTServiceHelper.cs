@@ -119,13 +119,9 @@ namespace DraviRio
             }
             instances = instanceData.data;
 
-            Dictionary<Engine, List<EngineInstance>> result = new Dictionary<Engine, List<EngineInstance>>();
-
             // Each engine is paired with its instances whose engine_id matches and whose status is
             // "on". An engine with none maps to an empty list, so it stays in the result.
-            var dictionary = engines.ToDictionary(x => x, x => instances.Where(y => y.engine_id == x.id && y.status == "on").ToList());
-
-            return dictionary;
+            return engines.ToDictionary(x => x, x => instances.Where(y => y.engine_id == x.id && y.status == "on").ToList());
         }
 
         /// <summary>
