@@ -42,10 +42,10 @@ namespace DraviRio
         }
 
         /// <summary>
-        /// Write errors are swallowed so logging cannot interrupt translation. Passing type = true
+        /// Write errors are swallowed so logging cannot interrupt translation. Passing isError = true
         /// prefixes "!!!" to mark error lines.
         /// </summary>
-        public static void AddLog(string logMessage, bool type = false)
+        public static void AddLog(string logMessage, bool isError = false)
         {            
             if (isLog)
             {
@@ -54,7 +54,7 @@ namespace DraviRio
                 {
                     using (StreamWriter sw = File.AppendText(logFilePath))
                     {
-                        sw.WriteLine((type ? "!!!" : "") + logMessage);
+                        sw.WriteLine((isError ? "!!!" : "") + logMessage);
                     }                                        
                 }
                 // Ignore any exceptions
@@ -62,7 +62,7 @@ namespace DraviRio
             }
         }
 
-        public static void AddLog(string logMessage, string logMessageTracker, bool type = false)
+        public static void AddLog(string logMessage, string logMessageTracker, bool isError = false)
         {
             if (isLog)
             {
@@ -73,7 +73,7 @@ namespace DraviRio
                 {
                     using (StreamWriter sw = File.AppendText(logFilePath))
                     {
-                        sw.WriteLine((type ? "!!!" : "") + logMessage);
+                        sw.WriteLine((isError ? "!!!" : "") + logMessage);
                     }
                 }
                 // Ignore any exceptions

@@ -193,11 +193,11 @@ namespace DraviRio
                 groups.Add(new EngineGroup() { id = -1, name = "All" });
 
                 // Add other groups
-                var groups_csw = TortaliaMTServiceHelper.GetGroups(tbAPIKey.Text, tbBaseURL.Text);
+                var serviceGroups = TortaliaMTServiceHelper.GetGroups(tbAPIKey.Text, tbBaseURL.Text);
                 // With no groups returned, only "All" is bound and the list is disabled.
-                if (groups_csw.Count > 0)
+                if (serviceGroups.Count > 0)
                 {
-                    groups.AddRange(groups_csw);
+                    groups.AddRange(serviceGroups);
                     cbGroups.Enabled = true;
                 }
                 else

@@ -113,23 +113,23 @@ namespace DraviRio
         {
             TortaliaMTServiceSession service = new TortaliaMTServiceSession(options);
             // The string built here is the JSON request body.
-            string TMXfile = CreateTranslationFile(segs);
-            List<string> translation = service.Translate(TMXfile, segs[0].PlainText);
+            string requestJson = CreateTranslationRequest(segs);
+            List<string> translation = service.Translate(requestJson, segs[0].PlainText);
             return ParseTranslation(translation, segs);
         }
 
-        private string CreateTranslationFile(Segment[] segs)
+        private string CreateTranslationRequest(Segment[] segs)
         {
             // Order is preserved, because replies are matched back to segments by index.
             List<string> translatableStrings = segs.Select(x => GetTranslatableString(x)).ToList();
 
-            EvraDor.TortaliaTranslationRequest json = new EvraDor.TortaliaTranslationRequest
+            EvraDor.TortaliaTranslationRequest request = new EvraDor.TortaliaTranslationRequest
             {
                 engine_id = options.GeneralSettings.engine.uuid.ToString(),
                 sentences = translatableStrings
             };
             System.Web.Script.Serialization.JavaScriptSerializer js = new System.Web.Script.Serialization.JavaScriptSerializer();
-            return js.Serialize(json);
+            return js.Serialize(request);
         }
 
         private string GetTranslatableString(Segment segment)
